@@ -1,0 +1,64 @@
+using System;
+using System.Threading.Tasks;
+using WelroRio.Core.Api;
+using WelroRio.Core.Consumers;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
+
+namespace WelroRio.Core.Consumers;
+
+using Yee.Api;
+
+/// <summary>
+/// 实现财务物流状态消息队列
+/// </summary>
+public sealed class FinanceServiceMessageConsumer : BaseMessageConsumer<string>
+{
+    private readonly AbstractMessageApi<FinanceServiceMessageResponse> _abstractMessageApi;
+
+    public FinanceServiceMessageConsumer(IOptions<RabbitMQAppSettings> options,
+        ILogger<FinanceServiceMessageConsumer> logger, AbstractMessageApi<FinanceServiceMessageResponse> abstractMessageApi)
+        : base(RabbitMqExchangeAndKeyConst.FinanceService.Exchange,
+        RabbitMqExchangeAndKeyConst.FinanceService.Queue,
+        RabbitMqExchangeAndKeyConst.FinanceService.Queue,
+        logger, options)
+    {
+        _abstractMessageApi = abstractMessageApi;
+    }
+
+    protected override async Task HandleMessageAsync(string message)
+    {
+        try
+        {
+            Console.WriteLine(message);
+            _logger.LogInformation(message);
+            var feeServiceMessageResponse = await _abstractMessageApi.SendMessageAsync(message);
+            if (feeServiceMessageResponse.Status != 200)
+            {
+                Console.ForegroundColor = ConsoleColor.Yellow;
+                var msg = $"{typeof(FeeServiceMessageConsumer)}消费返回提示:({feeServiceMessageResponse.Message}/{feeServiceMessageResponse.Status})";
+                Console.WriteLine(msg);
+                _logger.LogWarning(msg);
+            }
+            else
+            {
+                Console.ForegroundColor = ConsoleColor.Green;
+                Console.WriteLine("【" + feeServiceMessageResponse.Message + "】");
+                _logger.LogInformation("【" + feeServiceMessageResponse.Message + "】");
+            }
+        }
+        catch (Exception ex)
+        {
+            string message1 = $"{typeof(FeeServiceMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
+            _logger.LogError(message1);
+            Console.ForegroundColor = ConsoleColor.Red;
+            Console.WriteLine(message1);
+            throw;
+        }
+        finally
+        {
+            Console.ForegroundColor = ConsoleColor.White;
+            Console.WriteLine();
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using WelroRio.Core.Api;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Yee.Api;
+
+namespace WelroRio.Core.Consumers
+{
+    /// <summary>
+    /// 同步平台件无主认领
+    /// </summary>
+    public class SyncPlatformDerelictionConsumer : BaseMessageConsumer<string>
+    {
+        private readonly AbstractMessageApi<SyncDerelictionResponse> _message;
+
+        public SyncPlatformDerelictionConsumer(ILogger<SyncPlatformDerelictionConsumer> logger, AbstractMessageApi<SyncDerelictionResponse> messageApi, IOptions<RabbitMQAppSettings> options) : base(RabbitMqExchangeAndKeyConst.SendPopConsoDereliction.Exchange, RabbitMqExchangeAndKeyConst.SendPopConsoDereliction.Queue, RabbitMqExchangeAndKeyConst.SendPopConsoDereliction.RoutingKey, logger, options)
+        {
+            _message = messageApi;
+        }
+
+        protected override async Task HandleMessageAsync(string message)
+        {
+            try
+            {
+                Console.WriteLine(message);
+                _logger.LogInformation("同步平台件无主认领{0}", message);
+
+                SyncDerelictionResponse result = await _message.SendMessageAsync(message);
+                if (!result.Success)
+                {
+                    Console.ForegroundColor = ConsoleColor.Yellow;
+                    string tipMessage = $"{typeof(SyncPlatformDerelictionConsumer)}消费返回提示:({result.Msg}/{result.Code})";
+                    Console.WriteLine(tipMessage);
+                    _logger.LogWarning(tipMessage);
+                    return;
+                }
+                Console.ForegroundColor = ConsoleColor.Green;
+                Console.WriteLine("【{0}】", result.Msg);
+                _logger.LogInformation("【{0}】", result.Msg);
+            }
+            catch (Exception ex)
+            {
+                string errorMessage = $"{typeof(SyncPlatformDerelictionConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
+                _logger.LogError(errorMessage);
+                Console.ForegroundColor = ConsoleColor.Red;
+                Console.WriteLine(errorMessage);
+                throw;
+            }
+            finally
+            {
+                Console.ForegroundColor = ConsoleColor.White;
+                Console.WriteLine();
+            }
+        }
+    }
+}
