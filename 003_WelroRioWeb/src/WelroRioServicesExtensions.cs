@@ -39,6 +39,9 @@ namespace WelroRio.Web
              services.AddSingleton<AbstractMessageApi<SynotiaMaubhoairlineResponse>, EndParcelMaubhoairlineCallbackApi>();
              services.AddHostedService<EndParcelMaubhoairlineCallbackConsumer>();
 
+             services.AddSingleton<AbstractMessageApi<SynotiaCommonExceptionResponse>, EndParcelCommonExceptionCallbackApi>();
+             services.AddHostedService<EndParcelCommonExceptionCallbackConsumer>();
+
              services.AddHostedService<EndParcelGtmssignCallbackConsumer>();
              services.AddSingleton<AbstractMessageApi<SynotiaGtmssignResponse>, EndParcelGtmssignCallbackApi>();
              services.AddHostedService<EndParcelLogisStatusCallbackConsumer>();

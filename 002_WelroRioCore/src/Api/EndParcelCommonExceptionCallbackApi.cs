@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using WelroRio.Core.Api;
-using WelroRio.Core.Config;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Yee.Api.Enums.EndParcel;

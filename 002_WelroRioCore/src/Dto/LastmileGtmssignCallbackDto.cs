@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Yee.Api.Domain.DTO;
 
 namespace WelroRio.Core.Api
 {

@@ -1,4 +1,3 @@
-using Yee.Api.Domain.DTO;
 using Yee.Api.Enums.EndParcel;
 
 namespace WelroRio.Core.Api

@@ -16,7 +16,7 @@ namespace WelroRio.Core.Consumers
         public POSMessageConsumer(IOptions<RabbitMQAppSettings> options,
             ILogger<POSMessageConsumer> logger, 
             AbstractMessageApi<POSMessageResponse> dealPOSMessageApi)
-            : base(RabbitMQExchangeConsts.POSConsts.ExchangeName, RabbitMQExchangeConsts.POSConsts.QueueName, RabbitMQExchangeConsts.POSConsts.RoutingKey, logger, options)
+            : base(RabbitMQExchangeConsts.POSConsts.Exchange, RabbitMQExchangeConsts.POSConsts.QueueName, RabbitMQExchangeConsts.POSConsts.RoutingKey, logger, options)
         {
             _dealPOSMessageApi = dealPOSMessageApi;
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using WelroRio.Core.Api;
-using WelroRio.Core.Config;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Yee.Api.Enums.EndParcel;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using WelroRio.Core.Api;
-using WelroRio.Core.Config;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Yee.Api.Eto;
-using Yee.Api.Domain.DTO;
 
 namespace WelroRio.Core.Api
 {

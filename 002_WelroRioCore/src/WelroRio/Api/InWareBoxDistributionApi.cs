@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using WelroRio.Core.Api;
-using WelroRio.Core.Config;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Yee.Api.Eto;

@@ -1,4 +1,3 @@
-using Yee.Api.Domain.DTO;
 
 namespace WelroRio.Core.Api
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WelroRio.Core.Api;
-using WelroRio.Core.Api.EndParcelSignFailedApi;
+using static WelroRio.Core.Api.EndParcelSignFailedApi;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Yee.Api;
