@@ -56,20 +56,9 @@ public sealed class ConsumerHostFixture : IAsyncLifetime
     public void Publish(string exchange, string routingKey, string message, int? deliveryCount = null)
     {
         using var connection = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = VirtualHost }.CreateConnection();
-        for (var attempt = 0; ; attempt++)
+        for (var attempt = 0; !HasConsumer(connection, routingKey); attempt++)
         {
-            using var probe = connection.CreateModel();
-            try
-            {
-                if (probe.QueueDeclarePassive(routingKey).ConsumerCount > 0)
-                {
-                    break;
-                }
-            }
-            catch (OperationInterruptedException) when (attempt < 100)
-            {
-            }
-            if (attempt >= 100)
+            if (attempt == 100)
             {
                 throw new TimeoutException($"no consumer on queue {routingKey}");
             }
@@ -82,6 +71,19 @@ public sealed class ConsumerHostFixture : IAsyncLifetime
             properties.Headers = new Dictionary<string, object> { ["x-delivery-count"] = deliveryCount.Value };
         }
         channel.BasicPublish(exchange, routingKey, properties, Encoding.UTF8.GetBytes(message));
+    }
+
+    private static bool HasConsumer(IConnection connection, string queue)
+    {
+        using var probe = connection.CreateModel();
+        try
+        {
+            return probe.QueueDeclarePassive(queue).ConsumerCount > 0;
+        }
+        catch (OperationInterruptedException)
+        {
+            return false; // 队列尚未声明
+        }
     }
 
     public async Task DisposeAsync()
