@@ -45,6 +45,9 @@ public sealed class BackEndListener : IAsyncDisposable
 
     public string Url { get; }
 
+    /// <summary>A value unique to one test, put into its message so that its requests can be told apart.</summary>
+    public static string NewMarker() => Guid.NewGuid().ToString("N");
+
     /// <summary>The next requests whose body contains the marker get these answers, in order; then OK.</summary>
     public void Answer(string marker, params (int Status, string Json)[] answers) =>
         _answers[marker] = new ConcurrentQueue<(int, string)>(answers);

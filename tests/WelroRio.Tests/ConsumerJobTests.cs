@@ -12,8 +12,6 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
 {
     private BackEndListener BackEnd => fixture.BackEnd;
 
-    private static string NewMarker() => Guid.NewGuid().ToString("N");
-
     private async Task<BackEndListener.Received> Send(string exchange, string routingKey, string message, string marker, string backEnd, string path)
     {
         fixture.Publish(exchange, routingKey, message);
@@ -46,7 +44,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Theory, MemberData(nameof(ModelStringJobs))]
     public async Task Consumer_hands_the_message_on_as_ModelString(string exchange, string routingKey, string backEnd, string path)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"OrderCode":"{{marker}}"}""";
         var request = await Send(exchange, routingKey, message, marker, backEnd, path);
         Assert.Equal(message, (string)request.Body["ModelString"]);
@@ -65,7 +63,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Theory, MemberData(nameof(PostedJobs))]
     public async Task Consumer_posts_the_message_as_signed_parameters(string exchange, string routingKey, string backEnd, string path)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"FlashDeliveryNO":"{{marker}}","StatusNodeType":30}""";
         var request = await Send(exchange, routingKey, message, marker, backEnd, path);
         Assert.Equal(message.ToLower(), (string)request.Body["modelstring"]);
@@ -76,7 +74,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task POS_message_is_posted_with_the_customer_code()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"OrderNo":"{{marker}}"}""";
         var request = await Send(RabbitMQExchangeConsts.POSConsts.Exchange, RabbitMQExchangeConsts.POSConsts.RoutingKey, message, marker, "erp", "api/DealPOSMessage");
         Assert.Equal(message.ToLower(), (string)request.Body["modelstring"]);
@@ -86,7 +84,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task End_parcel_is_sent_with_its_parcel_and_products()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$$"""
             {"LogisticsOrderCode":"{{{marker}}}","PlatformType":1,"Weight":1.5,"ReceiverName":"Li",
              "Parcel":{"BigBagID":"BAG-1","ParcelQuantity":2,"Products":[{"Name":"Cup","Quantity":3,"Price":9.9}]}}
@@ -101,7 +99,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task MAWB_airline_callback_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"MawbNo":"{{marker}}","AirlineCode":"CX","ChargeableWeight":12.5,"BigBagIds":["B1","B2"]}""";
         var body = (await Send(Const.EndParcelMaubhoairlineCallback.Exchange, Const.EndParcelMaubhoairlineCallback.RoutingKey, message, marker, "synotia", "Galrenex/Linehaul/LinehaulMaubhoairlineCallback")).Body;
         Assert.Equal(("CX", 12.5, "B2"), ((string)body["AirlineCode"], (double)body["ChargeableWeight"], (string)body["BigBagIds"][1]));
@@ -110,7 +108,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Linehaul_common_exception_callback_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"BigBagID":"{{marker}}","LogisticsOrderCode":"LO-1","ReturnToSc":true,"ExceptionStatus":3}""";
         var body = (await Send(Const.EndParcelLinehaulCommonExceptionCallback.Exchange, Const.EndParcelLinehaulCommonExceptionCallback.RoutingKey, message, marker, "synotia", "Galrenex/Linehaul/LinehaulCommonExceptionCallback")).Body;
         Assert.Equal(("LO-1", true, 3), ((string)body["LogisticsOrderCode"], (bool)body["ReturnToSc"], (int)body["ExceptionStatus"]));
@@ -119,7 +117,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Lastmile_sign_callback_formats_its_codes()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""
             {"LogisticsOrderCode":"{{marker}}","TransportType":110,"OpCode":5,"SignatureWayCode":7,"PickupTypeCode":12,
              "LocationType":2,"SiteCode":"SZ01","DeliveryTime":"2026-12-01T08:00:00"}
@@ -157,7 +155,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task In_warehouse_box_numbers_are_sent()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var body = (await Send(Const.InWarehouseBoxDistributionService.Exchange, Const.InWarehouseBoxDistributionService.Queue, $"[\"{marker}\",\"BOX-2\"]", marker, "erp", "api/InWareBoxDistribution")).Body;
         Assert.Equal("BOX-2", (string)body["BoxNos"][1]);
     }
@@ -165,7 +163,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Cabin_car_invoice_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var id = Guid.NewGuid();
         var message = $$"""{"OutCarRecordId":"{{id}}","AllAmount":12.5,"AllNumber":3,"AllWeight":7.25,"PickNo":"{{marker}}"}""";
         var body = (await Send(Const.GenerateCabintCarInvoiceDetails.Exchange, Const.GenerateCabintCarInvoiceDetails.Queue, message, marker, "erp", "api/GenerateCabintCarInvoice")).Body;
@@ -175,7 +173,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task End_parcel_status_callback_items_are_sent()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"Items":[{"OrderNumber":"{{marker}}","OrderType":"DEL_DEL","ToStatus":3}],"Success":true}""";
         var body = (await Send(Const.EndParcelStatusCallBack.Exchange, Const.EndParcelStatusCallBack.RoutingKey, message, marker, "erp", "api/EndParcelStatusCallBack")).Body;
         Assert.Equal(("DEL_DEL", 3, true), ((string)body["Items"][0]["OrderType"], (int)body["Items"][0]["ToStatus"], (bool)body["Success"]));
@@ -184,7 +182,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Combined_bag_outbound_notice_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"OrderCode":"{{marker}}","PlatformType":1,"ShippingType":2,"LogisticsOrderCodes":["L1","L2"],"ReceiverDistrictId":440305}""";
         var body = (await Send(Const.SyncCombinedBagInfo.Exchange, Const.SyncCombinedBagInfo.RoutingKey, message, marker, "erp", "api/SyncCombinedBag")).Body;
         Assert.Equal((2, "L2", 440305L), ((int)body["ShippingType"], (string)body["LogisticsOrderCodes"][1], (long)body["ReceiverDistrictId"]));
@@ -193,7 +191,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Reverse_notice_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"OrderType":"RETURN","OrderCode":"{{marker}}","Status":"DONE"}""";
         var body = (await Send(Const.SyncReverseNotice.Exchange, Const.SyncReverseNotice.RoutingKey, message, marker, "erp", "api/SyncReverseNotice")).Body;
         Assert.Equal(("RETURN", "DONE"), ((string)body["OrderType"], (string)body["Status"]));
@@ -202,7 +200,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Express_status_is_mapped()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var id = Guid.NewGuid();
         var message = $$"""{"ExpressId":"{{id}}","ExpressNo":"{{marker}}","ExpressStatus":4,"PicUrls":["a.png"]}""";
         var body = (await Send(Const.SyncBusinessExpressStatus.Exchange, Const.SyncBusinessExpressStatus.Queue, message, marker, "erp", "api/SyncExpressStatus")).Body;
@@ -219,7 +217,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
     [Theory, MemberData(nameof(InterfaceLogJobs))]
     public async Task Interface_log_is_recorded_as_Data(string exchange, string routingKey)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"Method":"POST","Path":"{{marker}}","Duration":1.5,"Timestamp":"2026-12-01T08:00:00"}""";
         var data = (await Send(exchange, routingKey, message, marker, "synotia", "Galrenex/InterfaceLog/ProcessLogRecord")).Body["Data"];
         Assert.Equal(("POST", 1.5), ((string)data["Method"], (double)data["Duration"]));

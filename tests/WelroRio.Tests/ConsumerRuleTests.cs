@@ -18,14 +18,12 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
 {
     private BackEndListener BackEnd => fixture.BackEnd;
 
-    private static string NewMarker() => Guid.NewGuid().ToString("N");
-
     [Theory]
     [InlineData(null, 2)]
     [InlineData(ConsumerHostFixture.RetryMaxCount, 1)]
     public async Task Failed_message_is_requeued_below_the_retry_limit_and_rejected_at_it(int? deliveryCount, int expectedRequests)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         BackEnd.Answer(marker, (500, "{}"));
         fixture.Publish(Const.CreateFeeService.Exchange, Const.CreateFeeService.Queue, $$"""{"FeeNo":"{{marker}}"}""", deliveryCount);
         await BackEnd.WaitFor(r => r.Text.Contains(marker), expectedRequests);
@@ -46,7 +44,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
     [Theory, MemberData(nameof(BadAnswers))]
     public async Task Consumer_retries_or_warns_on_a_failed_answer(string exchange, string routingKey, string message, string answer, bool retried)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         BackEnd.Answer(marker, (200, answer.Replace("MARKER", marker)));
         fixture.Publish(exchange, routingKey, message.Replace("MARKER", marker));
         await BackEnd.WaitFor(r => r.Text.Contains(marker), retried ? 2 : 1);
@@ -59,7 +57,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
     [Fact]
     public async Task Lastmile_statuses_are_sent_in_order_and_dispatch_failures_split_by_deliveries()
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""
             {"Status":[5,0,3],"TransportType":100,"OpLocation":{"Country":"CN","Province":"GD","City":"SZ"},
              "LogisticsOrderCodes":[{"LogisticsOrderCode":"{{marker}}-A","DeliveriedTimes":2},{"LogisticsOrderCode":"{{marker}}-B","DeliveriedTimes":1}]}
@@ -80,7 +78,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
     [InlineData(1, "Galrenex/ForwardCall/Inbound", "ExpressNo")]
     public async Task Warehouse_inbound_goes_to_TaoBao_or_PDD_by_platform(int platformType, string path, string expressField)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"PlatformType":{{platformType}},"ExpressNo":"{{marker}}","ExecuteTime":"2026-12-01T08:00:00","WarehouseId":7,"FailCode":2,"Weight":300}""";
         fixture.Publish(Const.SendPopConsoInbound.Exchange, Const.SendPopConsoInbound.RoutingKey, message);
         var request = (await BackEnd.WaitFor(r => r.Text.Contains(marker))).Single();
@@ -94,7 +92,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
     [InlineData(1, 0, "Galrenex/ForwardCall/FirstBizActionNotice", "ExpressNo")]
     public async Task Warehouse_sign_goes_to_TaoBao_or_PDD_by_platform_and_action(int platformType, int bizAction, string path, string expressField)
     {
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"PlatformType":{{platformType}},"BizAction":{{bizAction}},"ExpressNo":"{{marker}}","ExecuteTime":"2026-12-01T08:00:00","WarehouseId":7,"RejectCode":2}""";
         fixture.Publish(Const.SendActionNotice.Exchange, Const.SendActionNotice.RoutingKey, message);
         var request = (await BackEnd.WaitFor(r => r.Text.Contains(marker))).Single();
@@ -114,7 +112,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
         await ActivatorUtilities.CreateInstance<RabbitMQConsumerMonitorTask>(fixture.Host.Services).ExecuteAsync();
 
         Assert.Contains(fixture.Logs, l => l.Level == LogLevel.Warning && l.Message == "消费者 SyncReverseNoticeConsumer 已重新连接");
-        var marker = NewMarker();
+        var marker = BackEndListener.NewMarker();
         fixture.Publish(Const.SyncReverseNotice.Exchange, Const.SyncReverseNotice.RoutingKey, $$"""{"OrderCode":"{{marker}}"}""");
         var request = (await BackEnd.WaitFor(r => r.Text.Contains(marker))).Single();
         Assert.Equal("api/SyncReverseNotice", request.Path);

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.Json.Nodes;
 using Microsoft.Extensions.Options;
 using WelroRio.Core;
 using WelroRio.Core.Api;
@@ -70,7 +69,7 @@ public class SignedHttpClientTests : IAsyncLifetime
     [InlineData("finance")]
     public async Task Posted_parameters_carry_their_signature(string backEnd)
     {
-        var marker = Guid.NewGuid().ToString("N");
+        var marker = BackEndListener.NewMarker();
         var message = $$"""{"FeeNo":"{{marker}}"}""";
         if (backEnd == "erp")
         {
@@ -93,7 +92,7 @@ public class SignedHttpClientTests : IAsyncLifetime
     [InlineData("finance")]
     public async Task Failed_status_becomes_HttpRequestException(string backEnd)
     {
-        var marker = Guid.NewGuid().ToString("N");
+        var marker = BackEndListener.NewMarker();
         _backEnd.Answer(marker, (503, "{}"));
         await Assert.ThrowsAsync<HttpRequestException>(() => Send(backEnd, new CabintCarInvoiceDetailRequestDto { PickNo = marker }));
     }
