@@ -2,7 +2,7 @@
 # Installs Debian's rabbitmq-server when it is missing (as root), builds and
 # enables the stand-in x-delayed-message plugin beside it, starts the broker and
 # waits until it answers. Safe to run again.
-# Usage: stubs/rabbitmq/start.sh [vhost ...]   (each vhost is created for guest)
+# Usage: stubs/rabbitmq/start.sh [vhost ...]   (each vhost is created for guest, default queue type quorum)
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 
@@ -32,7 +32,13 @@ for _ in $(seq 60); do
 done
 rabbitmqctl -q await_startup
 
+# 消费者从 x-delivery-count 读取重试次数，只有 quorum 队列设置它：虚拟主机默认队列类型为 quorum，
+# 之前以其他默认类型创建的虚拟主机（连同其 classic 队列）删除后重建
 for vhost in "$@"; do
-    rabbitmqctl -q add_vhost "$vhost" >/dev/null 2>&1 || true
+    type=$(rabbitmqctl -s list_vhosts name default_queue_type | awk -F '\t' -v v="$vhost" '$1 == v { print $2 }')
+    if [ -n "$type" ] && [ "$type" != quorum ]; then
+        rabbitmqctl -q delete_vhost "$vhost"
+    fi
+    rabbitmqctl -q add_vhost "$vhost" --default-queue-type quorum >/dev/null 2>&1 || true
     rabbitmqctl -q set_permissions -p "$vhost" guest ".*" ".*" ".*"
 done

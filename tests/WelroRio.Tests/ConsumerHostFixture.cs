@@ -53,7 +53,7 @@ public sealed class ConsumerHostFixture : IAsyncLifetime
     }
 
     /// <summary>Publishes to the exchange once the queue named by the routing key has its consumer.</summary>
-    public void Publish(string exchange, string routingKey, string message, int? deliveryCount = null)
+    public void Publish(string exchange, string routingKey, string message)
     {
         using var connection = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = VirtualHost }.CreateConnection();
         for (var attempt = 0; !HasConsumer(connection, routingKey); attempt++)
@@ -65,12 +65,7 @@ public sealed class ConsumerHostFixture : IAsyncLifetime
             Thread.Sleep(200);
         }
         using var channel = connection.CreateModel();
-        var properties = channel.CreateBasicProperties();
-        if (deliveryCount != null)
-        {
-            properties.Headers = new Dictionary<string, object> { ["x-delivery-count"] = deliveryCount.Value };
-        }
-        channel.BasicPublish(exchange, routingKey, properties, Encoding.UTF8.GetBytes(message));
+        channel.BasicPublish(exchange, routingKey, null, Encoding.UTF8.GetBytes(message));
     }
 
     private static bool HasConsumer(IConnection connection, string queue)

@@ -18,17 +18,20 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
 {
     private BackEndListener BackEnd => fixture.BackEnd;
 
-    [Theory]
-    [InlineData(null, 2)]
-    [InlineData(ConsumerHostFixture.RetryMaxCount, 1)]
-    public async Task Failed_message_is_requeued_below_the_retry_limit_and_rejected_at_it(int? deliveryCount, int expectedRequests)
+    [Fact]
+    public async Task Failed_message_is_requeued_until_the_retry_limit_then_rejected()
     {
+        // 首次投递，再由 quorum 队列的 x-delivery-count 计 1 至 RetryMaxCount 次
+        var tries = ConsumerHostFixture.RetryMaxCount + 1;
         var marker = BackEndListener.NewMarker();
-        BackEnd.Answer(marker, (500, "{}"));
-        fixture.Publish(Const.CreateFeeService.Exchange, Const.CreateFeeService.Queue, $$"""{"FeeNo":"{{marker}}"}""", deliveryCount);
-        await BackEnd.WaitFor(r => r.Text.Contains(marker), expectedRequests);
+        BackEnd.Answer(marker, Enumerable.Repeat((500, "{}"), tries + 1).ToArray());
+        Func<(string, LogLevel Level, string Message), bool> rejected = l => l.Level == LogLevel.Error && l.Message.Contains("超过最大重试次数");
+        var rejections = fixture.Logs.Count(rejected);
+        fixture.Publish(Const.CreateFeeService.Exchange, Const.CreateFeeService.Queue, $$"""{"FeeNo":"{{marker}}"}""");
+        await BackEnd.WaitFor(r => r.Text.Contains(marker), tries);
         await Task.Delay(1500);
-        Assert.Equal(expectedRequests, BackEnd.All(r => r.Text.Contains(marker)).Count);
+        Assert.Equal(tries, BackEnd.All(r => r.Text.Contains(marker)).Count);
+        Assert.Equal(rejections + 1, fixture.Logs.Count(rejected));
     }
 
     public static TheoryData<string, string, string, string, bool> BadAnswers => new()

@@ -178,9 +178,9 @@ namespace WelroRio.Core
                 return 1;
             }
 
-            if (Headers[key] is int count)
+            if (Headers[key] is int or long)
             {
-                return count;
+                return Convert.ToInt32(Headers[key]);
             }
             else
             {
