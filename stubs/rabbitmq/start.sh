@@ -36,9 +36,9 @@ rabbitmqctl -q await_startup
 # 之前以其他默认类型创建的虚拟主机（连同其 classic 队列）删除后重建
 for vhost in "$@"; do
     type=$(rabbitmqctl -s list_vhosts name default_queue_type | awk -F '\t' -v v="$vhost" '$1 == v { print $2 }')
-    if [ -n "$type" ] && [ "$type" != quorum ]; then
-        rabbitmqctl -q delete_vhost "$vhost"
+    if [ "$type" != quorum ]; then
+        [ -z "$type" ] || rabbitmqctl -q delete_vhost "$vhost"
+        rabbitmqctl -q add_vhost "$vhost" --default-queue-type quorum
     fi
-    rabbitmqctl -q add_vhost "$vhost" --default-queue-type quorum >/dev/null 2>&1 || true
     rabbitmqctl -q set_permissions -p "$vhost" guest ".*" ".*" ".*"
 done

@@ -24,7 +24,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
         // 首次投递，再由 quorum 队列的 x-delivery-count 计 1 至 RetryMaxCount 次
         var tries = ConsumerHostFixture.RetryMaxCount + 1;
         var marker = BackEndListener.NewMarker();
-        BackEnd.Answer(marker, Enumerable.Repeat((500, "{}"), tries + 1).ToArray());
+        BackEnd.Answer(marker, Enumerable.Repeat((500, "{}"), tries).ToArray());
         Func<(string, LogLevel Level, string Message), bool> rejected = l => l.Level == LogLevel.Error && l.Message.Contains("超过最大重试次数");
         var rejections = fixture.Logs.Count(rejected);
         fixture.Publish(Const.CreateFeeService.Exchange, Const.CreateFeeService.Queue, $$"""{"FeeNo":"{{marker}}"}""");
