@@ -1,3 +1,4 @@
+using System.Net;
 using Galrenex.BackgroundJobs.HangfireCore;
 using Galrenex.BackgroundJobs.HangfireCore.Services;
 using Hangfire;
@@ -76,5 +77,32 @@ public class HangfireLibraryTests
 
         await Task.WhenAll(SyncProbeTask.Ran.Task, AsyncProbeTask.Ran.Task).WaitAsync(TimeSpan.FromSeconds(30));
         await host.StopAsync();
+    }
+
+    [Fact]
+    public async Task Dashboard_answers_requests_from_this_machine_only()
+    {
+        var builder = WebApplication.CreateSlimBuilder();
+        builder.WebHost.UseUrls("http://127.0.0.1:0");
+        builder.Logging.ClearProviders();
+        builder.Services.AddGalrenexHangfireCache();
+        await using var app = builder.Build();
+        // 另一台机器的请求：远端地址取自测试的请求头
+        app.Use((context, next) =>
+        {
+            if (context.Request.Headers.TryGetValue("X-Test-Remote", out var remote))
+            {
+                context.Connection.RemoteIpAddress = IPAddress.Parse(remote);
+            }
+            return next();
+        });
+        app.UseGalrenexHangfireDashboard();
+        await app.StartAsync();
+
+        using var client = new HttpClient { BaseAddress = new Uri(app.Urls.First()) };
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("/hangfire")).StatusCode);
+        var fromElsewhere = new HttpRequestMessage(HttpMethod.Get, "/hangfire/recurring") { Headers = { { "X-Test-Remote", "192.0.2.7" } } };
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.SendAsync(fromElsewhere)).StatusCode);
+        await app.StopAsync();
     }
 }

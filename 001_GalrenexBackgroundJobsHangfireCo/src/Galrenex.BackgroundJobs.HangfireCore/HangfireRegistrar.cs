@@ -113,9 +113,10 @@ namespace Galrenex.BackgroundJobs.HangfireCore
 
         public class BasicAuthFilter : IDashboardAuthorizationFilter
         {
+            // 仅允许本机请求访问任务控制面板
             public bool Authorize(DashboardContext context)
             {
-                return true;
+                return new LocalRequestsOnlyAuthorizationFilter().Authorize(context);
             }
         }
     }
