@@ -84,7 +84,7 @@ public class SecureHttpClient
                 if (difference >= _minInterval.Ticks)
                 {
                     // 使用 Interlocked.CompareExchange 实现线程安全的更新
-                    var originalTick = Volatile.Read(ref _lastRequestTicks);
+                    var originalTick = lastRequestTicksValue;
                     if (Interlocked.CompareExchange(ref _lastRequestTicks, currentTicks, originalTick) == originalTick)
                     {
                         break;
@@ -209,7 +209,7 @@ public class SecureHttpClient
         {
             return ((decimal)value).ToString("0.00");
         }
-        return value.ToString().ToLower();
+        return value.ToString();
     }
 
     private static async Task<T> HandleResponse<T>(HttpResponseMessage response)

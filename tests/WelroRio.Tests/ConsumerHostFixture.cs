@@ -53,9 +53,9 @@ public sealed class ConsumerHostFixture : IAsyncLifetime
     }
 
     /// <summary>Publishes to the exchange once the queue named by the routing key has its consumer.</summary>
-    public void Publish(string exchange, string routingKey, string message)
+    public void Publish(string exchange, string routingKey, string message, string virtualHost = VirtualHost)
     {
-        using var connection = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = VirtualHost }.CreateConnection();
+        using var connection = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = virtualHost }.CreateConnection();
         for (var attempt = 0; !HasConsumer(connection, routingKey); attempt++)
         {
             if (attempt == 100)

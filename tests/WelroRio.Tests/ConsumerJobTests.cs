@@ -66,7 +66,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
         var marker = BackEndListener.NewMarker();
         var message = $$"""{"FlashDeliveryNO":"{{marker}}","StatusNodeType":30}""";
         var request = await Send(exchange, routingKey, message, marker, backEnd, path);
-        Assert.Equal(message.ToLower(), (string)request.Body["modelstring"]);
+        Assert.Equal(message, (string)request.Body["modelstring"]);
         Assert.Equal("test-key", (string)request.Body["key"]);
         Assert.False(string.IsNullOrEmpty((string)request.Body["signature"]));
     }
@@ -77,7 +77,7 @@ public class ConsumerJobTests(ConsumerHostFixture fixture)
         var marker = BackEndListener.NewMarker();
         var message = $$"""{"OrderNo":"{{marker}}"}""";
         var request = await Send(RabbitMQExchangeConsts.POSConsts.Exchange, RabbitMQExchangeConsts.POSConsts.RoutingKey, message, marker, "erp", "api/DealPOSMessage");
-        Assert.Equal(message.ToLower(), (string)request.Body["modelstring"]);
+        Assert.Equal(message, (string)request.Body["modelstring"]);
         Assert.Equal("1600", (string)request.Body["customercode"]);
     }
 

@@ -1,5 +1,7 @@
 using System.Reflection;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Options;
 using RabbitMQ.Client;
 using RabbitMQConsumer.Core;
 using WelroRio.Core;
@@ -32,6 +34,73 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
         await Task.Delay(1500);
         Assert.Equal(tries, BackEnd.All(r => r.Text.Contains(marker)).Count);
         Assert.Equal(rejections + 1, fixture.Logs.Count(rejected));
+    }
+
+    /// <summary>A consumer of the tests' own queue on the vhost "/", whose default queue type is classic: each message fails, and so does its restart where restartFails.</summary>
+    private sealed class ProbeConsumer(bool restartFails = false) : BaseMessageConsumer<string>(ProbeQueue, ProbeQueue, ProbeQueue, NullLogger.Instance, ProbeOptions())
+    {
+        public int Tries;
+
+        protected override Task HandleMessageAsync(string message)
+        {
+            Interlocked.Increment(ref Tries);
+            throw new InvalidOperationException(message);
+        }
+
+        public override Task StopAsync(CancellationToken cancellationToken) =>
+            restartFails ? throw new InvalidOperationException("restart failed") : base.StopAsync(cancellationToken);
+    }
+
+    private const string ProbeQueue = "WelroRio.Tests.Probe";
+
+    private static IOptions<RabbitMQAppSettings> ProbeOptions()
+    {
+        var settings = ConsumerHostFixture.Settings("http://127.0.0.1:1");
+        settings["RabbitMQAppSettings:VirtualHost"] = "/";
+        return Options.Create(new ConfigurationBuilder().AddInMemoryCollection(settings!).Build().GetSection("RabbitMQAppSettings").Get<RabbitMQAppSettings>());
+    }
+
+    private static uint DeleteProbeQueue()
+    {
+        using var connection = new ConnectionFactory { HostName = "127.0.0.1", VirtualHost = "/" }.CreateConnection();
+        using var channel = connection.CreateModel();
+        channel.ExchangeDelete(ProbeQueue);
+        return channel.QueueDelete(ProbeQueue);
+    }
+
+    private async Task<ProbeConsumer> ProbeWithOneMessage()
+    {
+        DeleteProbeQueue();
+        var consumer = new ProbeConsumer();
+        await consumer.StartAsync(CancellationToken.None);
+        fixture.Publish(ProbeQueue, ProbeQueue, "probe", "/");
+        return consumer;
+    }
+
+    private static void CloseConnection(BaseMessageConsumer<string> consumer) =>
+        ((IConnection)typeof(BaseMessageConsumer<string>).GetField("_connection", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(consumer)).Close();
+
+    [Fact]
+    public async Task Retry_limit_holds_on_a_vhost_whose_default_queue_type_is_classic()
+    {
+        using var consumer = await ProbeWithOneMessage();
+        await Task.Delay(2500);
+        Assert.Equal(ConsumerHostFixture.RetryMaxCount + 1, consumer.Tries);
+        await consumer.StopAsync(CancellationToken.None);
+        DeleteProbeQueue();
+    }
+
+    [Fact]
+    public async Task Channel_closed_during_the_retry_interval_leaves_the_message_to_the_broker()
+    {
+        using var consumer = await ProbeWithOneMessage();
+        while (consumer.Tries == 0)
+        {
+            await Task.Delay(10);
+        }
+        CloseConnection(consumer);
+        await Task.Delay(1000);
+        Assert.Equal(1u, DeleteProbeQueue());
     }
 
     public static TheoryData<string, string, string, string, bool> BadAnswers => new()
@@ -107,9 +176,7 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
     public async Task Monitor_restarts_a_consumer_whose_connection_was_closed()
     {
         var consumer = fixture.Host.Services.GetServices<IHostedService>().OfType<SyncReverseNoticeConsumer>().Single();
-        var connection = (IConnection)typeof(BaseMessageConsumer<string>)
-            .GetField("_connection", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(consumer);
-        connection.Close();
+        CloseConnection(consumer);
         Assert.False(consumer.IsActive());
 
         await ActivatorUtilities.CreateInstance<RabbitMQConsumerMonitorTask>(fixture.Host.Services).ExecuteAsync();

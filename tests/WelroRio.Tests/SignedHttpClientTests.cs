@@ -83,7 +83,7 @@ public class SignedHttpClientTests : IAsyncLifetime
         var body = (await _backEnd.WaitFor(r => r.Text.Contains(marker))).Single().Body;
         var signed = body.Where(p => p.Key != "signature").Select(p => (p.Key, p.Value.GetValue<string>()));
         Assert.Equal(ExpectedSignature(signed), (string)body["signature"]);
-        Assert.Equal(message.ToLower(), (string)body["modelstring"]);
+        Assert.Equal(message, (string)body["modelstring"]);
     }
 
     [Theory]

@@ -4,6 +4,7 @@ using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
 using RabbitMQ.Client;
 using RabbitMQ.Client.Events;
+using RabbitMQ.Client.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -101,7 +102,14 @@ namespace WelroRio.Core
                 catch (Exception ex)
                 {
                     /*消费过程中出错重试*/
-                    await CustomizeRetryPolicy(ea, consumeChannel, ex);
+                    try
+                    {
+                        await CustomizeRetryPolicy(ea, consumeChannel, ex);
+                    }
+                    catch (Exception closed) when (closed is AlreadyClosedException or ObjectDisposedException)
+                    {
+                        // 信道已关闭：未确认的消息由 RabbitMQ 重新投递
+                    }
                 }
 
             };
@@ -140,7 +148,8 @@ namespace WelroRio.Core
 
         private void CreateQueue()
         {
-            EnsureChannel().QueueDeclare(_queueName, true, false, false);
+            // quorum 队列：重试次数取自 Broker 设置的 x-delivery-count
+            EnsureChannel().QueueDeclare(_queueName, true, false, false, new Dictionary<string, object> { { "x-queue-type", "quorum" } });
             EnsureChannel().QueueBind(_queueName, _exchange, _routingKey);
 
             EnsureChannel().BasicQos(0, _MqQos, false);

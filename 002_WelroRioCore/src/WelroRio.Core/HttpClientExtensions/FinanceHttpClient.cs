@@ -81,12 +81,12 @@ namespace WelroRio.Core
                 while (true)
                 {
                     var now = DateTime.UtcNow.Ticks;
-                    var elapsed = now - _lastRequestTicks;
+                    var originalTicks = Volatile.Read(ref _lastRequestTicks);
+                    var elapsed = now - originalTicks;
                     var minIntervalTicks = _minInterval.Ticks;
 
                     if (elapsed >= minIntervalTicks)
                     {
-                        var originalTicks = Volatile.Read(ref _lastRequestTicks);
                         if (Interlocked.CompareExchange(ref _lastRequestTicks, now, originalTicks) == originalTicks)
                             break;
 
@@ -195,7 +195,7 @@ namespace WelroRio.Core
             {
                 return ((decimal)value).ToString("0.00");
             }
-            return value.ToString().ToLower();
+            return value.ToString();
         }
 
         private static async Task<T> HandleResponse<T>(HttpResponseMessage response)

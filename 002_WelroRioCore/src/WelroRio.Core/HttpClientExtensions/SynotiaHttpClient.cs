@@ -60,12 +60,12 @@ namespace WelroRio.Core
                 while (true)
                 {
                     var now = DateTime.UtcNow.Ticks;
-                    var elapsed = now - _lastRequestTicks;
+                    var originalTicks = Volatile.Read(ref _lastRequestTicks);
+                    var elapsed = now - originalTicks;
                     var minIntervalTicks = _minInterval.Ticks;
 
                     if (elapsed >= minIntervalTicks)
                     {
-                        var originalTicks = Volatile.Read(ref _lastRequestTicks);
                         if (Interlocked.CompareExchange(ref _lastRequestTicks, now, originalTicks) == originalTicks)
                             break;
 
