@@ -187,4 +187,27 @@ public class ConsumerRuleTests(ConsumerHostFixture fixture)
         var request = (await BackEnd.WaitFor(r => r.Text.Contains(marker))).Single();
         Assert.Equal("api/SyncReverseNotice", request.Path);
     }
+
+    [Fact]
+    public async Task Monitor_goes_on_to_the_next_consumer_when_a_restart_fails()
+    {
+        DeleteProbeQueue();
+        var builder = Microsoft.Extensions.Hosting.Host.CreateApplicationBuilder();
+        builder.Services.AddSingleton<RabbitMQConsumerMonitor>();
+        builder.Services.AddSingleton<IHostedService>(_ => new ProbeConsumer(restartFails: true));
+        builder.Services.AddSingleton<IHostedService>(_ => new ProbeConsumer());
+        using var host = builder.Build();
+        var consumers = host.Services.GetServices<IHostedService>().OfType<ProbeConsumer>().ToList();
+        consumers.ForEach(CloseConnection);
+
+        await host.Services.GetRequiredService<RabbitMQConsumerMonitor>().StartMonitor();
+
+        for (var waited = 0; !consumers[1].IsActive() && waited < 50; waited++)
+        {
+            await Task.Delay(100);
+        }
+        Assert.Equal((false, true), (consumers[0].IsActive(), consumers[1].IsActive()));
+        await consumers[1].StopAsync(CancellationToken.None);
+        DeleteProbeQueue();
+    }
 }

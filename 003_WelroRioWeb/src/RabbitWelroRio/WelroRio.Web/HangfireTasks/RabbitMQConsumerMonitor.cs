@@ -41,8 +41,15 @@ namespace WelroRio.Web.HangfireTasks
                             {
                                 Console.WriteLine($"{DateTime.Now} 消费者 {consumerName} 连接已断开，正在重新连接...");
                                 _logger.LogWarning("消费者 " + consumerName + " 连接已断开，正在重新连接...");
-                                // 重新启动消费者
-                                await RestartConsumer(consumer);
+                                // 重新启动消费者，失败已记录，继续检查其余消费者
+                                try
+                                {
+                                    await RestartConsumer(consumer);
+                                }
+                                catch (Exception)
+                                {
+                                    continue;
+                                }
                                 Console.WriteLine($"{DateTime.Now} 消费者 {consumerName} 已重新连接");
                                 _logger.LogWarning("消费者 " + consumerName + " 已重新连接");
                             }
