@@ -110,7 +110,7 @@ namespace WelroRio.Web
              services.AddSingleton<AbstractMessageApi<PopProcessingTaskResponse>, PopProcessingTaskApi>();
              services.AddHostedService<PopProcessingTaskConsumer>();
 
-             services.AddSingleton<AbstractMessageApi<PopAutoMakeUpTasktResponse>, PopAutoMakeUpTaskApi>();
+             services.AddSingleton<AbstractMessageApi<PopAutoMakeUpTaskResponse>, PopAutoMakeUpTaskApi>();
              services.AddHostedService<PopAutoMakeUpTaskConsumer>();
 
              services.AddSingleton<AbstractMessageApi<MainlinePopInterfaceResponse>, SyncPopInterfaceLogApi>();

@@ -5,7 +5,7 @@ namespace WelroRio.Core.Api
     /// <summary>
     /// 拼多多自动补偿异常任务
     /// </summary>
-    public class PopAutoMakeUpTaskApi : AbstractMessageApi<PopAutoMakeUpTasktResponse>
+    public class PopAutoMakeUpTaskApi : AbstractMessageApi<PopAutoMakeUpTaskResponse>
     {
         private SynotiaHttpClient _client;
 
@@ -14,9 +14,9 @@ namespace WelroRio.Core.Api
             _client = client;
         }
 
-        public override async Task<PopAutoMakeUpTasktResponse> SendMessageAsync(string modelString)
+        public override async Task<PopAutoMakeUpTaskResponse> SendMessageAsync(string modelString)
         {
-            return await _client.SendHttpClient<PopAutoMakeUpTaskRequest, PopAutoMakeUpTasktResponse>(
+            return await _client.SendHttpClient<PopAutoMakeUpTaskRequest, PopAutoMakeUpTaskResponse>(
                 new PopAutoMakeUpTaskRequest()
                 {
                     ModelString = modelString
@@ -34,7 +34,7 @@ namespace WelroRio.Core.Api
         public string ModelString { get; set; }
     }
 
-    public class PopAutoMakeUpTasktResponse : SynotiaResponse
+    public class PopAutoMakeUpTaskResponse : SynotiaResponse
     {
     }
 }

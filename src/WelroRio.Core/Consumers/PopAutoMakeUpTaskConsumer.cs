@@ -9,11 +9,11 @@ namespace WelroRio.Core.Consumers
 {
     public class PopAutoMakeUpTaskConsumer : BaseMessageConsumer<string>
     {
-        private readonly AbstractMessageApi<PopAutoMakeUpTasktResponse> _message;
+        private readonly AbstractMessageApi<PopAutoMakeUpTaskResponse> _message;
 
         public PopAutoMakeUpTaskConsumer(
             ILogger<PopAutoMakeUpTaskConsumer> logger, 
-            AbstractMessageApi<PopAutoMakeUpTasktResponse> messageApi, IOptions<RabbitMQAppSettings> options
+            AbstractMessageApi<PopAutoMakeUpTaskResponse> messageApi, IOptions<RabbitMQAppSettings> options
             ) 
             : base(RabbitMqExchangeAndKeyConst.PopAutoMakeUpExceptionTask.Exchange, 
                   RabbitMqExchangeAndKeyConst.PopAutoMakeUpExceptionTask.Queue, 
