@@ -77,15 +77,13 @@ public class SecureHttpClient
             while (true)
             {
                 var currentTicks = DateTime.UtcNow.Ticks;
-                var currentTicksValue = currentTicks;
-                var lastRequestTicksValue = unchecked((long)_lastRequestTicks);
-                var difference = currentTicksValue - lastRequestTicksValue;
+                var lastRequestTicksValue = _lastRequestTicks;
+                var difference = currentTicks - lastRequestTicksValue;
 
                 if (difference >= _minInterval.Ticks)
                 {
                     // 使用 Interlocked.CompareExchange 实现线程安全的更新
-                    var originalTick = lastRequestTicksValue;
-                    if (Interlocked.CompareExchange(ref _lastRequestTicks, currentTicks, originalTick) == originalTick)
+                    if (Interlocked.CompareExchange(ref _lastRequestTicks, currentTicks, lastRequestTicksValue) == lastRequestTicksValue)
                     {
                         break;
                     }
