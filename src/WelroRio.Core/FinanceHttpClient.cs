@@ -155,7 +155,7 @@ namespace WelroRio.Core
             foreach (var prop in request.GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
             .Where(p => p.GetValue(request) != null
                      && !p.Name.Equals("Signature", StringComparison.OrdinalIgnoreCase)
-                    && !p.Name.Equals("ApiPath", StringComparison.OrdinalIgnoreCase) // 新增条件：过滤掉名字是ApiPath的属性
+                    && !p.Name.Equals("ApiPath", StringComparison.OrdinalIgnoreCase) // 过滤掉名字是ApiPath的属性
                     ))
             {
                 parameters[prop.Name.ToLower()] = FormatParameterValue(prop.GetValue(request));
