@@ -13,14 +13,14 @@ namespace WelroRio.Core.Consumers
 
         public EndParcelMaubhoairlineCallbackConsumer(IOptions<RabbitMQAppSettings> options, 
             ILogger<EndParcelMaubhoairlineCallbackConsumer> logger, 
-            AbstractMessageApi<SynotiaMaubhoairlineResponse> endParcelStatusCallbackApi) : 
+            AbstractMessageApi<SynotiaMaubhoairlineResponse> endParcelMaubhoairlineCallbackApi) : 
             base(RabbitMqExchangeAndKeyConst.EndParcelMaubhoairlineCallback.Exchange, 
                 RabbitMqExchangeAndKeyConst.EndParcelMaubhoairlineCallback.Queue, 
                 RabbitMqExchangeAndKeyConst.EndParcelMaubhoairlineCallback.RoutingKey,
                 logger,
                 options)
         {
-            _message = endParcelStatusCallbackApi;
+            _message = endParcelMaubhoairlineCallbackApi;
         }
 
         protected override async Task HandleMessageAsync(string message)

@@ -33,20 +33,20 @@ public sealed class ExpressQuotationsConsumer : BaseMessageConsumer<string>
         {
             Console.WriteLine($"本土快递报价队列，收到消息：{message}");
             _logger.LogInformation("本土快递报价队列，收到消息：{0}",message);
-            var generateCodDetailResponse = await _api.SendMessageAsync(message);
-            if (generateCodDetailResponse.IsError)
+            var expressQuotationsResponse = await _api.SendMessageAsync(message);
+            if (expressQuotationsResponse.IsError)
             {
                 Console.ForegroundColor = ConsoleColor.Yellow;
                 var msg =
-                    $"{typeof(ExpressQuotationsConsumer)}消费返回提示:({generateCodDetailResponse.Message}/{generateCodDetailResponse.ErrCode}/{generateCodDetailResponse.ErrMsg})";
+                    $"{typeof(ExpressQuotationsConsumer)}消费返回提示:({expressQuotationsResponse.Message}/{expressQuotationsResponse.ErrCode}/{expressQuotationsResponse.ErrMsg})";
                 Console.WriteLine(msg);
                 _logger.LogWarning(msg);
             }
             else
             {
                 Console.ForegroundColor = ConsoleColor.Green;
-                Console.WriteLine("【" + generateCodDetailResponse.Message + "】");
-                _logger.LogInformation("【" + generateCodDetailResponse.Message + "】");
+                Console.WriteLine("【" + expressQuotationsResponse.Message + "】");
+                _logger.LogInformation("【" + expressQuotationsResponse.Message + "】");
             }
         }
         catch (Exception ex)

@@ -50,10 +50,10 @@ public sealed class FeeServiceMessageConsumer : BaseMessageConsumer<string>
         }
         catch (Exception ex)
         {
-            string message1 = $"{typeof(FeeServiceMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
-            _logger.LogError(message1);
+            string errorMessage = $"{typeof(FeeServiceMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
+            _logger.LogError(errorMessage);
             Console.ForegroundColor = ConsoleColor.Red;
-            Console.WriteLine(message1);
+            Console.WriteLine(errorMessage);
             throw;
         }
         finally

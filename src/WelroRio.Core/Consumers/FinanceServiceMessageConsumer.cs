@@ -32,27 +32,27 @@ public sealed class FinanceServiceMessageConsumer : BaseMessageConsumer<string>
         {
             Console.WriteLine(message);
             _logger.LogInformation(message);
-            var feeServiceMessageResponse = await _abstractMessageApi.SendMessageAsync(message);
-            if (feeServiceMessageResponse.Status != 200)
+            var financeServiceMessageResponse = await _abstractMessageApi.SendMessageAsync(message);
+            if (financeServiceMessageResponse.Status != 200)
             {
                 Console.ForegroundColor = ConsoleColor.Yellow;
-                var msg = $"{typeof(FeeServiceMessageConsumer)}消费返回提示:({feeServiceMessageResponse.Message}/{feeServiceMessageResponse.Status})";
+                var msg = $"{typeof(FeeServiceMessageConsumer)}消费返回提示:({financeServiceMessageResponse.Message}/{financeServiceMessageResponse.Status})";
                 Console.WriteLine(msg);
                 _logger.LogWarning(msg);
             }
             else
             {
                 Console.ForegroundColor = ConsoleColor.Green;
-                Console.WriteLine("【" + feeServiceMessageResponse.Message + "】");
-                _logger.LogInformation("【" + feeServiceMessageResponse.Message + "】");
+                Console.WriteLine("【" + financeServiceMessageResponse.Message + "】");
+                _logger.LogInformation("【" + financeServiceMessageResponse.Message + "】");
             }
         }
         catch (Exception ex)
         {
-            string message1 = $"{typeof(FeeServiceMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
-            _logger.LogError(message1);
+            string errorMessage = $"{typeof(FeeServiceMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
+            _logger.LogError(errorMessage);
             Console.ForegroundColor = ConsoleColor.Red;
-            Console.WriteLine(message1);
+            Console.WriteLine(errorMessage);
             throw;
         }
         finally

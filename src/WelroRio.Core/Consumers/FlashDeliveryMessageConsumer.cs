@@ -49,10 +49,10 @@ public sealed class FlashDeliveryMessageConsumer : BaseMessageConsumer<string>
         }
         catch (Exception ex)
         {
-            string message1 = $"{typeof(FlashDeliveryMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
-            _logger.LogError(message1);
+            string errorMessage = $"{typeof(FlashDeliveryMessageConsumer)}消费异常:({ex.Message}/{ex.InnerException}/【{message}】)";
+            _logger.LogError(errorMessage);
             Console.ForegroundColor = ConsoleColor.Red;
-            Console.WriteLine(message1);
+            Console.WriteLine(errorMessage);
             throw;
         }
         finally
@@ -71,7 +71,7 @@ public sealed class FlashDeliveryMessageConsumer : BaseMessageConsumer<string>
             StatusNodeValue = new Yee.Api.Eto.FlashDeliveryStatusNodeValueObjectEto { ValueString = DateTime.Now.ToString(), DeliverName = "qweqwe234234" },
             CreatedOn = DateTime.Now
         };
-        var message1 = Newtonsoft.Json.JsonConvert.SerializeObject(message);
+        var messageJson = Newtonsoft.Json.JsonConvert.SerializeObject(message);
 
         return Task.CompletedTask;
     }
