@@ -2,6 +2,7 @@ using WelroRio.Core.Api;
 using WelroRio.Core.Consumers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using RabbitMQConsumer.Core;
 
 using System;
 using System.Threading.Tasks;
@@ -19,9 +20,9 @@ public sealed class FlashDeliveryMessageConsumer : BaseMessageConsumer<string>
 
     public FlashDeliveryMessageConsumer(IOptions<RabbitMQAppSettings> options, ILogger<FlashDeliveryMessageConsumer> logger
         , AbstractMessageApi<FlashDeliveryMessageResponse> dealFlashDeliveryMessageApi)
-        : base("Galrenex.DeliverOrder.Exchange",
-             $"DeliverOrder.UpdateOrderOfLogisticStatus{options.Value.RabbitMQDefaultBatch}",
-             $"DeliverOrder.UpdateOrderOfLogisticStatus{options.Value.RabbitMQDefaultBatch}",
+        : base(RabbitMQExchangeConsts.POSConsts.FlashDeliveryExchange,
+             $"{RabbitMQExchangeConsts.POSConsts.FlashDeliveryUpdateLogisticStatus}{options.Value.RabbitMQDefaultBatch}",
+             $"{RabbitMQExchangeConsts.POSConsts.FlashDeliveryUpdateLogisticStatus}{options.Value.RabbitMQDefaultBatch}",
             logger, options)
     {
         _dealFlashDeliveryMessageApi = dealFlashDeliveryMessageApi;

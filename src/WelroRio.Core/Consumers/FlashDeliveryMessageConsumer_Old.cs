@@ -2,6 +2,7 @@ using WelroRio.Core.Api;
 using WelroRio.Core.Consumers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using RabbitMQConsumer.Core;
 
 using System;
 using System.Threading.Tasks;
@@ -19,9 +20,9 @@ public sealed class FlashDeliveryMessageConsumer_Old : BaseMessageConsumer<strin
 
     public FlashDeliveryMessageConsumer_Old(IOptions<RabbitMQAppSettings> options, ILogger<FlashDeliveryMessageConsumer_Old> logger
         , AbstractMessageApi<FlashDeliveryMessageResponse> dealFlashDeliveryMessageApi)
-        : base("Galrenex.DeliverOrder.Exchange",
-            "DeliverOrder.UpdateOrderOfLogisticStatus",
-            "DeliverOrder.UpdateOrderOfLogisticStatus",
+        : base(RabbitMQExchangeConsts.POSConsts.FlashDeliveryExchange,
+            RabbitMQExchangeConsts.POSConsts.FlashDeliveryUpdateLogisticStatus,
+            RabbitMQExchangeConsts.POSConsts.FlashDeliveryUpdateLogisticStatus,
             logger, options)
     {
         _dealFlashDeliveryMessageApi = dealFlashDeliveryMessageApi;
