@@ -58,7 +58,7 @@ namespace Galrenex.BackgroundJobs.HangfireCore.Services
         // 注册周期异步任务
         public void RegisterRecurringAsyncJob(Type taskType,string queueName="default", string? jobId = null, string? cron = "")
         {
-            // ：如果没有传入队列名称，则使用默认值
+            // 如果没有传入队列名称，则使用默认值
             if (string.IsNullOrEmpty(queueName))
             {
                 queueName = "default";
@@ -72,7 +72,7 @@ namespace Galrenex.BackgroundJobs.HangfireCore.Services
             // 设置定时Cron执行的时间控制器
             var recurringJobOptions = new RecurringJobOptions { TimeZone = TimeZoneInfo.Local };
 
-            // 执行异步定时任务·
+            // 执行异步定时任务
             if (taskType.IsAssignableTo(typeof(IAsyncHangfireTask)))
             {
                 using var scope = _serviceScopeFactory.CreateScope();
@@ -91,7 +91,7 @@ namespace Galrenex.BackgroundJobs.HangfireCore.Services
             }
         }
 
-        // 触发一次性同步任务·
+        // 触发一次性同步任务
         public void TriggerSyncJob<T>() where T : ISyncHangfireTask
         {
             _backgroundJobClient.Enqueue(() => ExecuteSyncJobWithQueue(typeof(T), "default"));
