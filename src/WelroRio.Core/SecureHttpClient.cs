@@ -77,7 +77,7 @@ public class SecureHttpClient
             while (true)
             {
                 var currentTicks = DateTime.UtcNow.Ticks;
-                var lastRequestTicksValue = _lastRequestTicks;
+                var lastRequestTicksValue = Volatile.Read(ref _lastRequestTicks);
                 var difference = currentTicks - lastRequestTicksValue;
 
                 if (difference >= _minInterval.Ticks)
