@@ -46,7 +46,7 @@ namespace WelroRio.Core
         {
             var parameters = ConvertRequestToParameters(request);
             var queryString = BuildQueryString(parameters);
-            var url = $"{_baseUrl}/{request.ApiPath}?{queryString}";
+            var url = $"{_baseUrl.TrimEnd('/')}/{request.ApiPath.TrimStart('/')}?{queryString}";
 
             var response = await _httpClient.GetAsync(url);
             return await HandleResponse<TResponse>(response);
@@ -59,7 +59,7 @@ namespace WelroRio.Core
             parameters.Add("signature", signature);
 
             var content = new StringContent(JsonConvert.SerializeObject(parameters), Encoding.UTF8, "application/json");
-            var url = $"{_baseUrl}/{request.ApiPath}";
+            var url = $"{_baseUrl.TrimEnd('/')}/{request.ApiPath.TrimStart('/')}";
             var response = await _httpClient.PostAsync(url, content);
             return await HandleResponse<TResponse>(response);
         }
@@ -104,7 +104,7 @@ namespace WelroRio.Core
                 string requestUrl;
                 if (_baseUrl.EndsWith("/") || model.ApiPath.StartsWith("/"))
                 {
-                    requestUrl = _baseUrl + model.ApiPath;
+                    requestUrl = _baseUrl.TrimEnd('/') + '/' + model.ApiPath.TrimStart('/');
                 }
                 else
                 {

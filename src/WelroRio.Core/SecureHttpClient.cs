@@ -44,7 +44,7 @@ public class SecureHttpClient
     {
         var parameters = ConvertRequestToParameters(request);
         var queryString = BuildQueryString(parameters);
-        var url = $"{_baseUrl}/{request.ApiPath}?{queryString}";
+        var url = $"{_baseUrl.TrimEnd('/')}/{request.ApiPath.TrimStart('/')}?{queryString}";
 
         var response = await _httpClient.GetAsync(url);
         return await HandleResponse<TResponse>(response);
@@ -62,7 +62,7 @@ public class SecureHttpClient
             Encoding.UTF8,
             "application/json");
 
-        var url = $"{_baseUrl}/{request.ApiPath}";
+        var url = $"{_baseUrl.TrimEnd('/')}/{request.ApiPath.TrimStart('/')}";
         var response = await _httpClient.PostAsync(url, content);
         return await HandleResponse<TResponse>(response);
     }
@@ -104,7 +104,7 @@ public class SecureHttpClient
             string urlPath;
             if (_baseUrl.EndsWith("/") || model.ApiPath.StartsWith("/"))
             {
-                urlPath = $"{_baseUrl}{model.ApiPath}";
+                urlPath = $"{_baseUrl.TrimEnd('/')}/{model.ApiPath.TrimStart('/')}";
             }
             else
             {

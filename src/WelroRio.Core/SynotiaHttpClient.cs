@@ -83,7 +83,7 @@ namespace WelroRio.Core
                 string requestUrl;
                 if (_baseUrl.EndsWith("/") || model.ApiPath.StartsWith("/"))
                 {
-                    requestUrl = _baseUrl + model.ApiPath;
+                    requestUrl = _baseUrl.TrimEnd('/') + '/' + model.ApiPath.TrimStart('/');
                 }
                 else
                 {
